@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class UIController : MonoBehaviour {
+
+    public static UnityEngine.Sprite s;
+    public static  UnityEngine.GameObject msgImage;
+    // Use this for initialization
+    void Start () {
+        // Loaded here and also by TutorialMaster on its last page. The scene must contain an
+        // object named "Image".
+        s = Resources.Load<Sprite>("チュートリアル");
+        msgImage = GameObject.Find("Image");
+        msgImage.GetComponent<UnityEngine.UI.Image>().sprite = s;
+    }
+
+    // Update is called once per frame
+    void Update () {
+	    // Any left click hides the image for good, because nothing shown here reactivates it.
+	    if (Input.GetMouseButtonDown(0))
+        {
+            msgImage.SetActive(false);
+        }
+	}
+
+    public static void DispUI()
+    {
+    }
+}
