@@ -61,7 +61,7 @@ public class DragTest : MonoBehaviour
     /// and bottom &lt; z &lt;= top. Shared edges such as x = -1.5 go to only one box. Example: x =
     /// -2.0, z = -1.9 is pile 0 (-2.3 &lt;= -2.0 &lt; -1.5 and -2.0 &lt; -1.9 &lt;= -1.8).
     /// </summary>
-    float[] select_position_left = new float[8]
+    static float[] select_position_left = new float[8]
     {
         -2.3f,
         -1.5f,
@@ -72,7 +72,7 @@ public class DragTest : MonoBehaviour
         -1.5f,
         0.3f
     };
-    float[] select_position_right = new float[8]
+    static float[] select_position_right = new float[8]
     {
         -1.5f,
         0.3f,
@@ -83,7 +83,7 @@ public class DragTest : MonoBehaviour
         0.3f,
         2.6f,
     };
-    float[] select_position_top = new float[8]
+    static float[] select_position_top = new float[8]
     {
         -1.8f,
         -1.8f,
@@ -94,7 +94,7 @@ public class DragTest : MonoBehaviour
         -3.3f,
         -3.3f,
     };
-    float[] select_position_bottom = new float[8]
+    static float[] select_position_bottom = new float[8]
     {
         -2.0f,
         -2.0f,
@@ -105,6 +105,21 @@ public class DragTest : MonoBehaviour
         -4.6f,
         -4.6f,
     };
+    /// <summary>
+    /// The pile whose drop box holds position p, tested in the same order as OnDrag and OnPointerUp,
+    /// or 9 outside every box; DragTutorial buries with it.
+    /// </summary>
+    public static int SelectYama(Vector3 p)
+    {
+        for (int i = 0; i < select_position_left.Length; i++)
+        {
+            if (select_position_left[i] <= p.x && select_position_right[i] > p.x && select_position_top[i] >= p.z && select_position_bottom[i] < p.z)
+            {
+                return i;
+            }
+        }
+        return 9;
+    }
     // Start is called before the first frame update
     void Start()
     {

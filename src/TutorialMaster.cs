@@ -32,8 +32,8 @@ public class TutorialMaster : MonoBehaviour
     };
 
     /// <summary>
-    /// Static fields keep their values across scene loads, so GameInit has to reset progress and
-    /// click_count explicitly.
+    /// Static fields keep their values across scene loads, so GameInit has to reset progress,
+    /// click_count, the piles and both hands explicitly.
     /// </summary>
     public static GameState status = GameState.GameStart;
 
@@ -612,6 +612,12 @@ public class TutorialMaster : MonoBehaviour
         // World origin; the pointer is placed properly on the first Update.
         FingerImage.transform.position = new Vector3(0, 0, 0);
         status = GameState.GameStart;
+        for (int i = 0; i < yama_info.Length; i++)
+        {
+            yama_info[i] = new Stack<GameObject>();
+        }
+        player_list = new List<GameObject>();
+        enemy_list = new List<GameObject>();
 
         //初期化
         List<GameObject> red_list = new List<GameObject>();
