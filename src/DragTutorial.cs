@@ -83,6 +83,8 @@ public class DragTutorial : MonoBehaviour
             c.yama_index1 = index;
             Debug.Log("埋蔵:" + c.cardPos + ":" + c.index);
             this.transform.position = c.cardPos;
+            // Replaces the tween that UpdateStatus runs every frame toward the hand slot.
+            iTween.MoveTo(this.gameObject, iTween.Hash("x", c.cardPos.x, "y", c.cardPos.y, "z", c.cardPos.z, "time", 1.0f));
             TutorialMaster.yama_info[index].Push(this.gameObject);
             TutorialMaster.player_list.Remove(this.gameObject);
             c.BuriedProperty();  // 埋蔵
