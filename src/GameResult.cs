@@ -377,7 +377,7 @@ public class GameResult : MonoBehaviour {
 			if (mytarget_count > enemytarget_count)
 			{
 				IsWin = true;
-			}else
+			}else if (mytarget_count == enemytarget_count)
 			{
 				mytarget_count = my_color_count[0];
 				enemytarget_count = color_count[0];
@@ -385,7 +385,7 @@ public class GameResult : MonoBehaviour {
 				if (mytarget_count < enemytarget_count)
 				{
 					IsWin = true;
-				}else
+				}else if (mytarget_count == enemytarget_count)
 				{
 					if(GameMaster.isFirstAction)
 					{
