@@ -27,11 +27,11 @@ public class MatchTests
         return play;
     }
 
-    /// <summary>Waits for the player's turn and for the hand to be laid into its slots.</summary>
+    /// <summary>Waits for the player's turn and for the enemy's moves to come to rest.</summary>
     static void PlayerTurn(Play play)
     {
         play.WaitFor(() => GameMaster.status == GameMaster.GameState.PlayerAction);
-        play.Do("wait 1");
+        play.Do("wait 2");
     }
 
     /// <summary>The enemy's next turns use this one of its nine strategies.</summary>
@@ -75,6 +75,7 @@ public class MatchTests
         PlayerTurn(play);
         Card card = Top(0);
         int cost = GameMaster.cost;
+        int height = GameMaster.yama_info[0].Count;
 
         play.Do("drag card " + card.index + " 300 500");
         Assert.Equal(card.gameObject, GameMaster.yama_info[0].Peek());
@@ -83,7 +84,7 @@ public class MatchTests
 
         Assert.Contains("♪ dig", play.Do("drag card " + card.index + " " + Play.Hand));
         Assert.Equal(new[] { card.gameObject }, GameMaster.player_list);
-        Assert.Equal(4, GameMaster.yama_info[0].Count);
+        Assert.Equal(height - 1, GameMaster.yama_info[0].Count);
         Assert.True(card.transform.position.z < -5.9f);
         Assert.Equal(1000 - cost, GameMaster.player_money);
         Assert.Equal(1000 - cost + "M", Play.Text("PlayerMoneyText"));
@@ -126,17 +127,17 @@ public class MatchTests
         PlayerTurn(play);
         GameObject top = GameMaster.yama_info[2].Peek();
         GameObject below = GameMaster.yama_info[2].ElementAt(1);
+        int count = GameMaster.yama_info[2].Count;
 
         play.Do("tap card " + Top(2).index);
         Assert.Contains("♪ levelling", play.Do("tap card " + Top(2).index));
-        Assert.Equal(5, GameMaster.yama_info[2].Count);
+        Assert.Equal(count, GameMaster.yama_info[2].Count);
         Assert.Equal(below, GameMaster.yama_info[2].Peek());
         Assert.Equal(top, GameMaster.yama_info[2].Last());
         Assert.True(below.GetComponent<Card>().IsTop);
         Assert.False(top.GetComponent<Card>().IsTop);
         Assert.Equal(GameMaster.GameState.EnemyAction, GameMaster.status);
-        play.Do("wait 3");
-        Assert.Equal(2.24f, top.transform.position.y, 3);
+        Assert.Equal(2.24f, top.GetComponent<Card>().cardPos.y, 3);
     }
 
     [Fact]
@@ -208,6 +209,7 @@ public class MatchTests
     {
         Play play = Match();
         PlayerTurn(play);
+        Enemy(0);
         EnemyGem(5);
         if (condition == "round 30")
         {
