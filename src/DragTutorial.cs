@@ -74,25 +74,33 @@ public class DragTutorial : MonoBehaviour
             TutorialMaster.PlayerDig(c.yama_index1);
             NextMessage(0, 2);
         }
-        else if (IsBuryLine() && TutorialMaster.player_list.Contains(this.gameObject) && !c.IsAppraisal && DragTest.SelectYama(this.transform.position) != 9)
+        else if (IsBuryLine() && TutorialMaster.player_list.Contains(this.gameObject) && !c.IsAppraisal)
         {
-            // The card goes one card height above the pile's top card.
+            // 9 means the card was released outside every drop box.
             int index = DragTest.SelectYama(this.transform.position);
-            Vector3 top = TutorialMaster.yama_info[index].Peek().transform.position;
-            c.cardPos = new Vector3(top.x, top.y + 0.2f, top.z);
-            c.yama_index1 = index;
-            Debug.Log("埋蔵:" + c.cardPos + ":" + c.index);
-            this.transform.position = c.cardPos;
-            // Replaces the tween that UpdateStatus runs every frame toward the hand slot.
-            iTween.MoveTo(this.gameObject, iTween.Hash("x", c.cardPos.x, "y", c.cardPos.y, "z", c.cardPos.z, "time", 1.0f));
-            TutorialMaster.yama_info[index].Push(this.gameObject);
-            TutorialMaster.player_list.Remove(this.gameObject);
-            c.BuriedProperty();  // 埋蔵
-            NextMessage(3, 3);
+            if (index != 9)
+            {
+                // The card goes one card height above the pile's top card.
+                Vector3 top = TutorialMaster.yama_info[index].Peek().transform.position;
+                c.cardPos = new Vector3(top.x, top.y + 0.2f, top.z);
+                c.yama_index1 = index;
+                Debug.Log("埋蔵:" + c.cardPos + ":" + c.index);
+                this.transform.position = c.cardPos;
+                // Replaces the tween that UpdateStatus runs every frame toward the hand slot.
+                iTween.MoveTo(this.gameObject, iTween.Hash("x", c.cardPos.x, "y", c.cardPos.y, "z", c.cardPos.z, "time", 1.0f));
+                TutorialMaster.yama_info[index].Push(this.gameObject);
+                TutorialMaster.player_list.Remove(this.gameObject);
+                c.BuriedProperty();  // 埋蔵
+                NextMessage(3, 3);
+            }
+            else
+            {
+                // A miss returns the hand card to its slot.
+                this.transform.position = c.cardPos;
+            }
         }
         else
         {
-            // Anything else, a miss included, goes back where it was.
             this.transform.position = c.cardPos;
         }
     }

@@ -17,7 +17,8 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
+        None,
+        K
     }
 
     /// <summary>The host sets the pointer and the presses; a press lasts one frame.</summary>
