@@ -35,7 +35,7 @@ public partial class Host
         Engine.Output = output;
         string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
         string command = words.Length > 0 ? words[0] : "";
-        string rest = line.Trim().Length > command.Length ? line.Trim().Substring(command.Length + 1) : "";
+        string rest = line.Trim().Substring(command.Length).Trim();
         switch (command)
         {
             case "tap":
@@ -66,7 +66,14 @@ public partial class Host
                 }
                 break;
             case "wait":
-                Frames((int)Math.Round(float.Parse(rest, CultureInfo.InvariantCulture) / Time.deltaTime));
+                if (float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
+                {
+                    Frames((int)Math.Round(seconds / Time.deltaTime));
+                }
+                else
+                {
+                    output.WriteLine("wait S");
+                }
                 break;
             case "scene":
                 Engine.Load(rest);
