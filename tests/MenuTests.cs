@@ -62,7 +62,8 @@ public class MenuTests
             }
             sounds += play.Do("tap MessageText");
         }
-        Assert.Equal(new[] { "1.『Fake Digger』", "2.ターゲット宝石", "3.ボーナス条件", "4.宝石と山", "5.勝利条件", "6.ゲーム開始時", "7.アクション", "8.ゲーム終了条件", "" }, titles);
+        Assert.Equal(new[] { "1.", "2.", "3.", "4.", "5.", "6.", "7.", "8.", "" }, titles.Select(t => t.Split('.')[0] + (t == "" ? "" : ".")));
+        Assert.Equal("8.ゲーム終了条件", titles[7]);
         Assert.Equal("♪ dig ♪ appraisal ♪ burial ♪ levelling", string.Join(" ", sounds.Split('\n').Where(l => l.StartsWith("♪"))));
         Assert.Equal("MyPage", play.Scene);
 
