@@ -90,12 +90,21 @@ public partial class Host
         return output.ToString();
     }
 
-    /// <summary>A shown object by name, or a card by its index as "card N".</summary>
+    /// <summary>
+    /// A shown object by name, or a card by its index as "card N"; as on screen, where a pile's top
+    /// card covers the rest, a card is reached through the highest card at its x and z.
+    /// </summary>
     static GameObject Shown(string name)
     {
         if (name.StartsWith("card ") && int.TryParse(name.Substring(5), out int index))
         {
-            return Engine.Objects.FirstOrDefault(o => o.activeInHierarchy && o.GetComponent<Card>() != null && o.GetComponent<Card>().index == index);
+            GameObject card = Engine.Objects.FirstOrDefault(o => o.activeInHierarchy && o.GetComponent<Card>()?.index == index);
+            if (card == null)
+            {
+                return null;
+            }
+            Vector3 p = card.transform.position;
+            return Engine.Objects.Where(o => o.activeInHierarchy && o.GetComponent<Card>() != null && o.transform.position.x == p.x && o.transform.position.z == p.z).OrderByDescending(o => o.transform.position.y).First();
         }
         return Engine.Objects.FirstOrDefault(o => o.activeInHierarchy && o.name == name);
     }
@@ -176,7 +185,10 @@ public partial class Host
         }
     }
 
-    /// <summary>The shown objects, each with its text, sprite or texture; a card with its state.</summary>
+    /// <summary>
+    /// The shown objects, each with its text, sprite or texture and, away from the origin, its
+    /// position; a card with its state.
+    /// </summary>
     static void Show(TextWriter output)
     {
         foreach (GameObject o in Engine.Objects.Where(o => o.activeInHierarchy).OrderBy(o => o.GetComponent<Card>()?.index ?? -1))
@@ -191,7 +203,8 @@ public partial class Host
             }
             else
             {
-                output.WriteLine(o.name + (text != null ? " \"" + text.text.Replace("\n", " / ") + "\"" + (text.color.ToString() != White ? " " + text.color : "") : "") + (image?.sprite != null ? " sprite " + image.sprite : "") + (renderer?.material.mainTexture != null ? " texture " + renderer.material.mainTexture : ""));
+                Vector3 p = o.transform.position;
+                output.WriteLine(o.name + (text != null ? " \"" + text.text.Replace("\n", " / ") + "\"" + (text.color.ToString() != White ? " " + text.color : "") : "") + (image?.sprite != null ? " sprite " + image.sprite : "") + (renderer?.material.mainTexture != null ? " texture " + renderer.material.mainTexture : "") + (p.x != 0 || p.y != 0 || p.z != 0 ? ", at " + p : ""));
             }
         }
     }

@@ -1,15 +1,16 @@
 using UnityEngine;
 
 /// <summary>
-/// Drives one card's taps, drags and release in the game tutorial; every handler acts only on the
-/// line whose message asks for that action and then moves the tutorial on, except the tap card
-/// change.
+/// Drives one card's taps, drags and release in the game tutorial; the click, drag and dig or burial
+/// act only on the line whose message asks for that action and then move the tutorial on, while the
+/// pointer-enter card change acts on every line and a release elsewhere returns the card to cardPos.
 /// </summary>
 public class DragTutorial : MonoBehaviour
 {
     /// <summary>
-    /// Page 0 line 2 flips the dug gem and page 1 line 4 the appraised one, both by the tap itself;
-    /// page 1 line 2 appraises the enemy's gem and page 2 line 1 levels a pile on the second click.
+    /// On page 0 line 2 a click on the dug gem and on page 1 line 4 one on the appraised gem move on,
+    /// the gem having been flipped by OnPointerEnter; page 1 line 2 appraises the enemy's gem and
+    /// page 2 line 1 levels a pile on the second click.
     /// </summary>
     public void OnClick()
     {
@@ -80,8 +81,8 @@ public class DragTutorial : MonoBehaviour
             int index = DragTest.SelectYama(this.transform.position);
             if (index != 9)
             {
-                // The card goes one card height above the pile's top card.
-                Vector3 top = TutorialMaster.yama_info[index].Peek().transform.position;
+                // The card goes one card height above the point where the pile's top card rests.
+                Vector3 top = TutorialMaster.yama_info[index].Peek().GetComponent<Card>().cardPos;
                 c.cardPos = new Vector3(top.x, top.y + 0.2f, top.z);
                 c.yama_index1 = index;
                 Debug.Log("埋蔵:" + c.cardPos + ":" + c.index);

@@ -112,6 +112,7 @@ public class Rule : MonoBehaviour
             if (!PlayerPrefs.HasKey("FirstExec"))
             {
                 //チュートリアルゲームへ
+                TutorialMaster.IsInit = true;
                 SceneManager.LoadScene("GameTutorial");
             }
             else

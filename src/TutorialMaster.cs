@@ -427,9 +427,8 @@ public class TutorialMaster : MonoBehaviour
         Card ca = card.GetComponent<Card>();
         ca.IsTop = false;
         ca.yama_index2 = yama_index2;
-        // Reads the position before the tween runs, so cardPos holds the start point and not the
-        // destination.
-        ca.cardPos = card.transform.position;
+        // The point the card moves to, as in GameMaster.
+        ca.cardPos = new Vector3(card.transform.position.x, y, card.transform.position.z);
         ca.SoilPreparation();
         yama_info[yama_index].Push(card);
 
@@ -449,7 +448,7 @@ public class TutorialMaster : MonoBehaviour
             //カードの内容情報
             Card ca2 = temp_card.GetComponent<Card>();
             ca2.yama_index2 = yama_index2;
-            ca2.cardPos = temp_card.transform.position;
+            ca2.cardPos = new Vector3(temp_card.transform.position.x, y, temp_card.transform.position.z);
             yama_info[yama_index].Push(temp_card);
         }
     }

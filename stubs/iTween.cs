@@ -3,6 +3,7 @@
 // x, y and z over "time" seconds of game time, leaving the axes not given as they are.
 using System;
 using System.Collections;
+using System.Linq;
 using UnityEngine;
 
 public class iTween : MonoBehaviour
@@ -29,6 +30,7 @@ public class iTween : MonoBehaviour
     float elapsed;
     bool loop;
     string oncomplete;
+    Hashtable args;
 
     /// <summary>Pairs of key and value; keys are read in either spelling, such as islocal and isLocal.</summary>
     public static Hashtable Hash(params object[] args)
@@ -56,10 +58,18 @@ public class iTween : MonoBehaviour
         Launch(target, Kind.Scale, args);
     }
 
-    /// <summary>A new tween of a kind replaces the one of that kind running on the object.</summary>
+    /// <summary>
+    /// A new tween of a kind replaces the one of that kind running on the object, unless its keys
+    /// and values are the same, as when an Update calls it every frame: then the running one goes on.
+    /// </summary>
     static void Launch(GameObject target, Kind kind, Hashtable args)
     {
         iTween tween = Array.Find(target.GetComponents<iTween>(), t => t.kind == kind) ?? target.AddComponent<iTween>();
+        if (tween.running && tween.args.Count == args.Count && tween.args.Keys.Cast<object>().All(k => args.ContainsKey(k) && Equals(tween.args[k], args[k])))
+        {
+            return;
+        }
+        tween.args = args;
         tween.kind = kind;
         tween.local = args["islocal"] is bool b && b;
         tween.from = tween.Value;

@@ -82,8 +82,11 @@ public class MatchTests
         Assert.Equal(card.cardPos, card.transform.position);
         Assert.Equal(GameMaster.GameState.PlayerAction, GameMaster.status);
 
-        Assert.Contains("♪ dig", play.Do("drag card " + card.index + " " + Play.Hand));
+        // Aimed at the pile's bottom gem, the pointer reaches the top gem that covers it.
+        Card covered = GameMaster.yama_info[0].Last().GetComponent<Card>();
+        Assert.Contains("♪ dig", play.Do("drag card " + covered.index + " " + Play.Hand));
         Assert.Equal(new[] { card.gameObject }, GameMaster.player_list);
+        Assert.Equal(0, covered.status);
         Assert.Equal(height - 1, GameMaster.yama_info[0].Count);
         Assert.True(card.transform.position.z < -5.9f);
         Assert.Equal(1000 - cost, GameMaster.player_money);

@@ -82,7 +82,17 @@ public class MenuTests
         Play play = new Play();
         play.Do("scene PlayImage");
         Assert.False(Play.Shown("FingerImage"));
-        for (int i = 0; i < 24; i++)
+        // The finger comes to its point in a second, then the drag gesture from there goes round.
+        play.Do("tap MessageText");
+        Transform finger = GameObject.Find("FingerImage").transform;
+        play.Do("wait 1");
+        Assert.Equal("(210.00, 160.00, 0.00)", finger.localPosition.ToString());
+        play.Do("tap MessageText");
+        play.Do("wait 0.8");
+        Assert.InRange(finger.localPosition.x, -100f, 0f);
+        play.Do("wait 0.3");
+        Assert.InRange(finger.localPosition.x, 100f, 209f);
+        for (int i = 2; i < 24; i++)
         {
             play.Do("tap MessageText");
             Assert.Equal("PlayImage", play.Scene);

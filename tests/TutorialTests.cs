@@ -25,11 +25,11 @@ public class TutorialTests
         }
     }
 
-    /// <summary>The whole tutorial from MyPage's How to play: each action on the line that asks for it, to MyPage.</summary>
+    /// <summary>The whole tutorial, just opened: each action on the line that asks for it, to MyPage.</summary>
     static void Walk(Play play)
     {
-        play.Do("tap HowToPlayButton");
         Assert.Equal("GameTutorial", play.Scene);
+        Assert.All(TutorialMaster.yama_info, pile => Assert.Equal(5, pile.Count));
         Assert.Equal("まずは山の宝石を\n『発掘』してみよう", Play.Text("MessageText"));
         TapTo(play, 0, 1);
 
@@ -54,11 +54,11 @@ public class TutorialTests
         Assert.Equal(Card(19).close_image_path, Play.Face(Card(19)));
 
         TapTo(play, 2, 1);
-        play.Do("tap card 9");
-        Assert.Contains("♪ levelling", play.Do("tap card 9"));
+        play.Do("tap card 3");
+        Assert.Contains("♪ levelling", play.Do("tap card 3"));
         Assert.Equal((2, 2), Line);
-        Assert.Equal(Card(8).gameObject, TutorialMaster.yama_info[1].Peek());
-        Assert.Equal(Card(9).gameObject, TutorialMaster.yama_info[1].Last());
+        Assert.Equal(Card(2).gameObject, TutorialMaster.yama_info[0].Peek());
+        Assert.Equal(Card(3).gameObject, TutorialMaster.yama_info[0].Last());
 
         TapTo(play, 3, 2);
         play.Do("drag card 4 300 500");
@@ -67,7 +67,9 @@ public class TutorialTests
         Assert.Equal((3, 3), Line);
         Assert.Equal(Card(4).gameObject, TutorialMaster.yama_info[0].Peek());
         Assert.Empty(TutorialMaster.player_list);
-        play.Do("wait 1");
+        // Buried while pile 0 still rises from its levelling, the gem rests one card above its top.
+        play.Do("wait 3");
+        Assert.Equal(2.84f, Card(2).transform.position.y, 3);
         Assert.Equal(3.04f, Card(4).transform.position.y, 3);
 
         TapTo(play, 4, 0);
@@ -76,11 +78,18 @@ public class TutorialTests
     }
 
     [Fact]
-    public void The_whole_tutorial_runs_from_MyPage_twice_in_one_run()
+    public void The_whole_tutorial_runs_from_MyPage_and_again_from_the_end_of_the_rules()
     {
         Play play = new Play();
         play.Do("scene MyPage");
+        play.Do("tap HowToPlayButton");
         Walk(play);
+        play.Do("tap RuleButton");
+        for (int i = 0; play.Scene == "Rule"; i++)
+        {
+            Assert.True(i < 50, "the rules did not end");
+            play.Do("tap MessageText");
+        }
         Walk(play);
     }
 
@@ -104,5 +113,14 @@ public class TutorialTests
         play.Do("tap card 9");
         Assert.Equal(Card(9).gameObject, TutorialMaster.yama_info[1].Peek());
         Assert.Equal((0, 0), Line);
+
+        // A levelled pile's gem let go on the burial line stays where it rests.
+        (TutorialMaster.progress, TutorialMaster.click_count) = (2, 1);
+        play.Do("tap card 9");
+        play.Do("tap card 9");
+        play.Do("wait 3");
+        (TutorialMaster.progress, TutorialMaster.click_count) = (3, 2);
+        play.Do("drag card 8 300 500");
+        Assert.Equal(3.04f, Card(8).transform.position.y, 3);
     }
 }

@@ -12,7 +12,14 @@ namespace UnityEngine.UI
 {
     public class Text : Behaviour
     {
-        public string text = "";
+        string shown = "";
+
+        /// <summary>Given null, it keeps an empty string, as Unity's Text does.</summary>
+        public string text
+        {
+            get { return shown; }
+            set { shown = value ?? ""; }
+        }
         public Color color = new Color(1f, 1f, 1f);
     }
 
