@@ -106,8 +106,8 @@ public class DragTest : MonoBehaviour
         -4.6f,
     };
     /// <summary>
-    /// The pile whose drop box holds position p, tested in the same order as OnDrag and OnPointerUp,
-    /// or 9 outside every box; DragTutorial buries with it.
+    /// The pile whose drop box holds position p, the first in pile order, or 9 outside every box;
+    /// OnDrag lights it, and OnPointerUp and DragTutorial bury into it.
     /// </summary>
     public static int SelectYama(Vector3 p)
     {
@@ -194,37 +194,10 @@ public class DragTest : MonoBehaviour
                         yama_select[i].GetComponent<Renderer>().material.color = default_color;
                     }
                     // First matching box wins; the order decides which pile is lit.
-                    if (select_position_left[0] <= this.transform.position.x && select_position_right[0] > this.transform.position.x && select_position_top[0] >= this.transform.position.z && select_position_bottom[0] < this.transform.position.z)
+                    int index = SelectYama(this.transform.position);
+                    if (index != 9)
                     {
-                        yama_select[0].GetComponent<Renderer>().material.color = new Color(0.9411765f, 0.7019608f, 0.14509805f);
-                    }
-                    else if (select_position_left[1] <= this.transform.position.x && select_position_right[1] > this.transform.position.x && select_position_top[1] >= this.transform.position.z && select_position_bottom[1] < this.transform.position.z)
-                    {
-                        yama_select[1].GetComponent<Renderer>().material.color = new Color(0.9411765f, 0.7019608f, 0.14509805f);
-                    }
-                    else if (select_position_left[2] <= this.transform.position.x && select_position_right[2] > this.transform.position.x && select_position_top[2] >= this.transform.position.z && select_position_bottom[2] < this.transform.position.z)
-                    {
-                        yama_select[2].GetComponent<Renderer>().material.color = new Color(0.9411765f, 0.7019608f, 0.14509805f);
-                    }
-                    else if (select_position_left[3] <= this.transform.position.x && select_position_right[3] > this.transform.position.x && select_position_top[3] >= this.transform.position.z && select_position_bottom[3] < this.transform.position.z)
-                    {
-                        yama_select[3].GetComponent<Renderer>().material.color = new Color(0.9411765f, 0.7019608f, 0.14509805f);
-                    }
-                    else if (select_position_left[4] <= this.transform.position.x && select_position_right[4] > this.transform.position.x && select_position_top[4] >= this.transform.position.z && select_position_bottom[4] < this.transform.position.z)
-                    {
-                        yama_select[4].GetComponent<Renderer>().material.color = new Color(0.9411765f, 0.7019608f, 0.14509805f);
-                    }
-                    else if (select_position_left[5] <= this.transform.position.x && select_position_right[5] > this.transform.position.x && select_position_top[5] >= this.transform.position.z && select_position_bottom[5] < this.transform.position.z)
-                    {
-                        yama_select[5].GetComponent<Renderer>().material.color = new Color(0.9411765f, 0.7019608f, 0.14509805f);
-                    }
-                    else if (select_position_left[6] <= this.transform.position.x && select_position_right[6] > this.transform.position.x && select_position_top[6] >= this.transform.position.z && select_position_bottom[6] < this.transform.position.z)
-                    {
-                        yama_select[6].GetComponent<Renderer>().material.color = new Color(0.9411765f, 0.7019608f, 0.14509805f);
-                    }
-                    else if (select_position_left[7] <= this.transform.position.x && select_position_right[7] > this.transform.position.x && select_position_top[7] >= this.transform.position.z && select_position_bottom[7] < this.transform.position.z)
-                    {
-                        yama_select[7].GetComponent<Renderer>().material.color = new Color(0.9411765f, 0.7019608f, 0.14509805f);
+                        yama_select[index].GetComponent<Renderer>().material.color = new Color(0.9411765f, 0.7019608f, 0.14509805f);
                     }
                 }
             }
@@ -256,41 +229,7 @@ public class DragTest : MonoBehaviour
             else if (c.status == 1 && !c.IsAppraisal)
             {
                 // 9 means the card was released outside every drop box.
-                int index = 9;
-                if (select_position_left[0] <= this.transform.position.x && select_position_right[0] > this.transform.position.x && select_position_top[0] >= this.transform.position.z && select_position_bottom[0] < this.transform.position.z)
-                {
-                    index = 0;
-                }
-                else if (select_position_left[1] <= this.transform.position.x && select_position_right[1] > this.transform.position.x && select_position_top[1] >= this.transform.position.z && select_position_bottom[1] < this.transform.position.z)
-                {
-                    index = 1;
-                }
-                else if (select_position_left[2] <= this.transform.position.x && select_position_right[2] > this.transform.position.x && select_position_top[2] >= this.transform.position.z && select_position_bottom[2] < this.transform.position.z)
-                {
-                    index = 2;
-                }
-                else if (select_position_left[3] <= this.transform.position.x && select_position_right[3] > this.transform.position.x && select_position_top[3] >= this.transform.position.z && select_position_bottom[3] < this.transform.position.z)
-                {
-                    index = 3;
-                }
-                else if (select_position_left[4] <= this.transform.position.x && select_position_right[4] > this.transform.position.x && select_position_top[4] >= this.transform.position.z && select_position_bottom[4] < this.transform.position.z)
-                {
-                    index = 4;
-                }
-                else if (select_position_left[5] <= this.transform.position.x && select_position_right[5] > this.transform.position.x && select_position_top[5] >= this.transform.position.z && select_position_bottom[5] < this.transform.position.z)
-                {
-                    index = 5;
-                }
-                else if (select_position_left[6] <= this.transform.position.x && select_position_right[6] > this.transform.position.x && select_position_top[6] >= this.transform.position.z && select_position_bottom[6] < this.transform.position.z)
-                {
-                    index = 6;
-                }
-                else if (select_position_left[7] <= this.transform.position.x && select_position_right[7] > this.transform.position.x && select_position_top[7] >= this.transform.position.z && select_position_bottom[7] < this.transform.position.z)
-                {
-                    index = 7;
-                }
-                // The box tests must match those in OnDrag, or the lit pile and the pile buried
-                // into can differ.
+                int index = SelectYama(this.transform.position);
                 if (index != 9)
                 {
                     // Stack height comes from the pile count before the push, so the new card sits
