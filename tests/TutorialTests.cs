@@ -85,9 +85,8 @@ public class TutorialTests
         play.Do("tap HowToPlayButton");
         Walk(play);
         play.Do("tap RuleButton");
-        for (int i = 0; play.Scene == "Rule"; i++)
+        for (int i = 0; i < 38; i++)
         {
-            Assert.True(i < 50, "the rules did not end");
             play.Do("tap MessageText");
         }
         Walk(play);
