@@ -187,7 +187,7 @@ public class GameMaster : MonoBehaviour
             true, false, false, true, false
         },
         new bool[] {// 1,0,1,1,1
-            true, false, true, false, false, true, false, false,
+            true, false, true, false, false, true, true, false,
         }
     };
 
@@ -904,8 +904,7 @@ public class GameMaster : MonoBehaviour
         };
 
         // Clears the wish flag for each face color already held. Black starts cleared and is never
-        // sought. Because false means "wanted" in the next loop, colors already owned are the ones
-        // dug for, along with black.
+        // sought, so the dig below looks for the colors not yet owned.
         foreach (var p_card in enemy_list)
         {
             Card card = p_card.GetComponent<Card>();
@@ -942,13 +941,9 @@ public class GameMaster : MonoBehaviour
                     Card card_c = card.GetComponent<Card>();
 
 
-                    // The j <= Length bound reaches index 6. For that to be read,
-                    // target_color[0..5] must all be false, which needs a card of every color in
-                    // enemy_list. Otherwise an earlier color matches or action_end short-circuits
-                    // first.
-                    for (int j=0;j<=target_color.Length;j++)
+                    for (int j=0;j<target_color.Length;j++)
                     {
-                        if (action_end || target_color[j])
+                        if (action_end || !target_color[j])
                         {
                             continue;
                         }
@@ -999,10 +994,9 @@ public class GameMaster : MonoBehaviour
         //色ごとの数の多い計算をしている
         for(int i=0;i<color_count.Length;i++)
         {
-            // Compares a color index against a count, and target_color starts as enemy_color
-            // rather than 0. With enemy_color 3 and counts {0,1,4,0,0,0}, color 2 is chosen (3<4).
-            // A color only wins when its count exceeds the current index value.
-            if(target_color<color_count[i])
+            // Starts from enemy_color; another color wins only with more cards than the current
+            // choice.
+            if(color_count[target_color]<color_count[i])
             {
                 target_color = i;
             }

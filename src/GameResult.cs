@@ -219,11 +219,13 @@ public class GameResult : MonoBehaviour {
 			{
 				ResultImage.GetComponent<Image>().sprite = Resources.Load<Sprite>("COMPLETE_COLOR_BONUS");
 				ResultImage.GetComponent<RectTransform>().sizeDelta = new Vector2(500, 500);
+				ResultImage.SetActive(true);
 				sound03.PlayOneShot(sound03.clip);
 
 				AddMoneyText.GetComponent<Text>().text = "+ 2000M";
 
 				yield return new WaitForSeconds(1f);
+				ResultImage.SetActive(false);
 
 				AddMoneyText.GetComponent<Text>().text = string.Empty;
 				AddMoney(2000, false);
@@ -410,9 +412,11 @@ public class GameResult : MonoBehaviour {
 			PlayerPrefs.SetInt("WIN" + GameMaster.player_color, winlosewin_color);
 
 			int prize = PlayerPrefs.GetInt("PRIZE");
-			// A win adds the final money to the stored PRIZE total.
+			// A win adds the final money to the stored PRIZE total and to the colour's own
+			// PRIZE<colour>.
 			prize += player_money;
 			PlayerPrefs.SetInt("PRIZE", prize);
+			PlayerPrefs.SetInt("PRIZE" + GameMaster.player_color, PlayerPrefs.GetInt("PRIZE" + GameMaster.player_color) + player_money);
 
 			PlayerPrefs.Save();
 		}
@@ -431,10 +435,10 @@ public class GameResult : MonoBehaviour {
 			PlayerPrefs.SetInt("LOSE" + GameMaster.player_color, winlosewin_color);
 
 			int prize = PlayerPrefs.GetInt("PRIZE");
-			// A loss adds the final money minus 1000, so a finish of 800 lowers PRIZE by 200.
+			// A loss adds the final money minus 1000 to both, so a finish of 800 lowers PRIZE by 200.
 			prize += player_money - 1000;
 			PlayerPrefs.SetInt("PRIZE", prize);
-			PlayerPrefs.SetInt("PRIZE" + GameMaster.player_color, prize);
+			PlayerPrefs.SetInt("PRIZE" + GameMaster.player_color, PlayerPrefs.GetInt("PRIZE" + GameMaster.player_color) + player_money - 1000);
 			PlayerPrefs.Save();
 
 			PlayerPrefs.Save();

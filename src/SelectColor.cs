@@ -155,6 +155,7 @@ public class SelectColor : MonoBehaviour
         RankText.GetComponent<Text>().text = rank_word + "級  " + rank;
 
         DispImage(player_color);
+        MoneyText.GetComponent<Text>().text = money[player_color] + "M";
     }
 
     void Update()
@@ -237,9 +238,6 @@ public class SelectColor : MonoBehaviour
             player_color = 0;
         }
         DispImage(player_color);
-
-        // MoneyText is only set on button presses, so the value shown on entering the scene is
-        // whatever the scene itself holds.
         MoneyText.GetComponent<Text>().text = money[player_color] + "M" ;
         
     }

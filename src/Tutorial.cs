@@ -7,7 +7,8 @@ public class Tutorial : MonoBehaviour
     public static int click_count = 0;
     /// <summary>
     /// Becomes 1 once all intro lines have been clicked through; Update then marks first launch
-    /// done and loads Rule.
+    /// done and loads Rule. Start sets it and click_count back to 0, so the intro can be opened
+    /// again.
     /// </summary>
     public static int progress;
     private string[] message = new string[] {"はじめまして\n『FakeDigger』の\n世界へようこそ！", "ぼくはこの世界の\n案内人をしてるんだ\n", "『フェイ君』って\n呼んでね", "君の名は？"};
@@ -17,6 +18,8 @@ public class Tutorial : MonoBehaviour
 
     void Start()
     {
+        progress = 0;
+        click_count = 0;
         InputField = GameObject.Find("InputField");
         InputField.SetActive(false);
 

@@ -156,7 +156,7 @@ public class TutorialMaster : MonoBehaviour
         new bool[] {true, true,true,true,true },
         new bool[] {true,false,false,true,false },
         new bool[] {true,false,false,true,false },
-        new bool[] {true,false,true,false,false,true,false,false }
+        new bool[] {true,false,true,false,false,true,true,false }
     };
 
     bool[][] isYellow =

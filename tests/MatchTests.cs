@@ -203,6 +203,61 @@ public class MatchTests
         Assert.Equal("GameScene", play.Scene);
     }
 
+    /// <summary>The card may be of this colour and of no other.</summary>
+    static void Only(Card card, int color)
+    {
+        card.isRed = color == 1;
+        card.isBlue = color == 2;
+        card.isYellow = color == 3;
+        card.isGreen = color == 4;
+        card.isWhite = color == 5;
+    }
+
+    /// <summary>
+    /// Every gem in the enemy's hand, with those it may have dug already, is red; the player,
+    /// moving first, levels pile 4 and the enemy with this strategy answers.
+    /// </summary>
+    static List<GameObject> EnemyAnswersHoldingRed(Play play, int pattern)
+    {
+        List<GameObject> hand = GameMaster.enemy_list.ToList();
+        hand.ForEach(gem => gem.GetComponent<Card>().open_color = 1);
+        GameMaster.isFirstAction = true;
+        Enemy(pattern);
+        play.Do("tap card " + Top(4).index);
+        play.Do("tap card " + Top(4).index);
+        PlayerTurn(play);
+        return hand;
+    }
+
+    [Fact]
+    public void Strategy_H_digs_for_a_colour_its_hand_lacks()
+    {
+        Play play = Match();
+        PlayerTurn(play);
+        EnemyGem(2);
+        Card red = Top(0), blue = Top(1);
+        Only(red, 1);
+        Only(blue, 2);
+        GameMaster.cost = 30;
+
+        EnemyAnswersHoldingRed(play, 7);
+        Assert.Equal(red.gameObject, GameMaster.yama_info[0].Peek());
+        Assert.Contains(blue.gameObject, GameMaster.enemy_list);
+    }
+
+    [Fact]
+    public void Strategy_I_keeps_the_colour_its_hand_holds_most()
+    {
+        Play play = Match();
+        PlayerTurn(play);
+        GameMaster.enemy_color = 3;
+        EnemyGem(2);
+        EnemyGem(3);
+
+        List<GameObject> hand = EnemyAnswersHoldingRed(play, 8);
+        Assert.All(hand, gem => Assert.Contains(gem, GameMaster.enemy_list));
+    }
+
     [Theory]
     [InlineData("round 30")]
     [InlineData("pile empty")]

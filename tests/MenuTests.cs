@@ -39,6 +39,12 @@ public class MenuTests
         play.Do("type Taro");
         Assert.Equal("Rule", play.Scene);
 
+        // Opened again from Top in the same run, the intro starts over.
+        play.Do("scene Top");
+        play.Do("tap TutorialButton");
+        Assert.Equal("Tutorial", play.Scene);
+        Assert.StartsWith("はじめまして", Play.Text("MessageText"));
+
         Play next = new Play(play.Prefs);
         Assert.Equal("Taro", PlayerPrefs.GetString("USER_NAME"));
         Assert.Equal(1, PlayerPrefs.GetInt("FirstExec"));
