@@ -175,6 +175,18 @@ public class MatchTests
         Assert.Equal(GameMaster.GameState.EnemyAction, GameMaster.status);
     }
 
+    /// <summary>
+    /// The player levels pile 4 and the enemy with this strategy answers; returns what was printed
+    /// until the player's next turn.
+    /// </summary>
+    static string EnemyAnswers(Play play, int pattern)
+    {
+        Enemy(pattern);
+        play.Do("tap card " + Top(4).index);
+        play.Do("tap card " + Top(4).index);
+        return play.WaitFor(() => GameMaster.status == GameMaster.GameState.PlayerAction);
+    }
+
     [Theory]
     [InlineData(0)]
     [InlineData(1)]
@@ -194,11 +206,8 @@ public class MatchTests
         GameMaster.PlayerDig(1);
         EnemyGem(2);
         EnemyGem(3);
-        Enemy(pattern);
-        play.Do("tap card " + Top(4).index);
-        play.Do("tap card " + Top(4).index);
 
-        string log = play.WaitFor(() => GameMaster.status == GameMaster.GameState.PlayerAction);
+        string log = EnemyAnswers(play, pattern);
         Assert.Contains("♪", log);
         Assert.Equal("GameScene", play.Scene);
     }
@@ -214,18 +223,14 @@ public class MatchTests
     }
 
     /// <summary>
-    /// Every gem in the enemy's hand, with those it may have dug already, is red; the player,
-    /// moving first, levels pile 4 and the enemy with this strategy answers.
+    /// Every gem in the enemy's hand, with those it may have dug already, is red, and the player
+    /// moves first, so the enemy answers the player's next move in the same round.
     /// </summary>
-    static List<GameObject> EnemyAnswersHoldingRed(Play play, int pattern)
+    static List<GameObject> EnemyHoldsRed()
     {
         List<GameObject> hand = GameMaster.enemy_list.ToList();
         hand.ForEach(gem => gem.GetComponent<Card>().open_color = 1);
         GameMaster.isFirstAction = true;
-        Enemy(pattern);
-        play.Do("tap card " + Top(4).index);
-        play.Do("tap card " + Top(4).index);
-        PlayerTurn(play);
         return hand;
     }
 
@@ -240,7 +245,8 @@ public class MatchTests
         Only(blue, 2);
         GameMaster.cost = 30;
 
-        EnemyAnswersHoldingRed(play, 7);
+        EnemyHoldsRed();
+        EnemyAnswers(play, 7);
         Assert.Equal(red.gameObject, GameMaster.yama_info[0].Peek());
         Assert.Contains(blue.gameObject, GameMaster.enemy_list);
     }
@@ -254,7 +260,8 @@ public class MatchTests
         EnemyGem(2);
         EnemyGem(3);
 
-        List<GameObject> hand = EnemyAnswersHoldingRed(play, 8);
+        List<GameObject> hand = EnemyHoldsRed();
+        EnemyAnswers(play, 8);
         Assert.All(hand, gem => Assert.Contains(gem, GameMaster.enemy_list));
     }
 
