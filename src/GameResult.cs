@@ -404,12 +404,12 @@ public class GameResult : MonoBehaviour {
 			ResultImage.SetActive(true);
 			sound01.PlayOneShot(sound01.clip);
 
-			int winlosewin = PlayerPrefs.GetInt("WIN");
-			winlosewin++;
-			int winlosewin_color = PlayerPrefs.GetInt("WIN" + GameMaster.player_color);
-			winlosewin_color++;
-			PlayerPrefs.SetInt("WIN", winlosewin);
-			PlayerPrefs.SetInt("WIN" + GameMaster.player_color, winlosewin_color);
+			int win = PlayerPrefs.GetInt("WIN");
+			win++;
+			int win_color = PlayerPrefs.GetInt("WIN" + GameMaster.player_color);
+			win_color++;
+			PlayerPrefs.SetInt("WIN", win);
+			PlayerPrefs.SetInt("WIN" + GameMaster.player_color, win_color);
 
 			int prize = PlayerPrefs.GetInt("PRIZE");
 			// A win adds the final money to the stored PRIZE total and to the colour's own
@@ -427,12 +427,12 @@ public class GameResult : MonoBehaviour {
 			ResultImage.SetActive(true);
 			sound02.PlayOneShot(sound02.clip);
 
-			int winlosewin = PlayerPrefs.GetInt("LOSE");
-			winlosewin++;
-			int winlosewin_color = PlayerPrefs.GetInt("LOSE" + GameMaster.player_color);
-			winlosewin_color++;
-			PlayerPrefs.SetInt("LOSE", winlosewin);
-			PlayerPrefs.SetInt("LOSE" + GameMaster.player_color, winlosewin_color);
+			int lose = PlayerPrefs.GetInt("LOSE");
+			lose++;
+			int lose_color = PlayerPrefs.GetInt("LOSE" + GameMaster.player_color);
+			lose_color++;
+			PlayerPrefs.SetInt("LOSE", lose);
+			PlayerPrefs.SetInt("LOSE" + GameMaster.player_color, lose_color);
 
 			int prize = PlayerPrefs.GetInt("PRIZE");
 			// A loss adds the final money minus 1000 to both, so a finish of 800 lowers PRIZE by 200.
