@@ -1395,21 +1395,21 @@ public class GameMaster : MonoBehaviour
                 }
                 GameObject tama = GameObject.Instantiate(CardPrefab);
                 Card card = tama.GetComponent<Card>();
-                int CardCount;
+                int index;
                 // Draws random slots until it finds a free one, which shuffles the deck. This only
                 // ends because exactly 40 cards fill 40 slots; a 41st entry in the tables would
                 // loop forever.
                 do
                 {
-                    CardCount = Random.Range(0, 40);
-                } while (card_flag[CardCount]);
-                card_list[CardCount] = tama;
+                    index = Random.Range(0, 40);
+                } while (card_flag[index]);
+                card_list[index] = tama;
 
-                card_flag[CardCount] = true;						// 抽選済みの場所として記録
+                card_flag[index] = true;						// 抽選済みの場所として記録
 
                 /* 手持ち山札をシャッフルわけて配ります */
 
-                card.index = CardCount;
+                card.index = index;
                 card.open_color = open_color[j];
                 card.isRed = isRed[j][k];
                 card.isBlue = isBlue[j][k];
@@ -1425,19 +1425,19 @@ public class GameMaster : MonoBehaviour
                 // Slot number picks pile and height: slot 23 goes to pile 4 (23/5), level 3
                 // (23%5), raised 0.6 above the pile base. Each of the 8 piles gets exactly 5
                 // cards.
-                int counter_yama_index = CardCount / 5;
-                float counter_yama_count = (CardCount % 5) * 0.2f;
-                float x = yama_position[counter_yama_index].x;
-                float y = yama_position[counter_yama_index].y + counter_yama_count;
-                float z = yama_position[counter_yama_index].z;
+                int yama_index = index / 5;
+                float height = (index % 5) * 0.2f;
+                float x = yama_position[yama_index].x;
+                float y = yama_position[yama_index].y + height;
+                float z = yama_position[yama_index].z;
 
                 card.status = 0;
-                card.yama_index1 = counter_yama_index;
-                card.yama_index2 = CardCount % 5;
+                card.yama_index1 = yama_index;
+                card.yama_index2 = index % 5;
                 tama.transform.position = new Vector3(x, y, z);
                 card.cardPos = tama.transform.position;
 
-                CardCount++;
+                index++;
             }
         }
 

@@ -639,7 +639,7 @@ public class TutorialMaster : MonoBehaviour
 
         
         
-        int state = 0;
+        int index = 0;
 
 
         for(int i = 0; i < open_image_path.Length; i++)
@@ -654,8 +654,8 @@ public class TutorialMaster : MonoBehaviour
 
                 GameObject card= Instantiate(CardPrefab);
                 Card ca = card.GetComponent<Card>();
-                card_list[state] = card;
-                ca.index = state;
+                card_list[index] = card;
+                ca.index = index;
                 ca.open_color = open_color[i];
                 ca.isRed = isRed[i][j];
                 ca.isBlue = isBlue[i][j];
@@ -669,17 +669,17 @@ public class TutorialMaster : MonoBehaviour
                 ca.close_image_path = close_image_path[i][j];//裏画像
                 // Example: card 13 goes to pile 13/5 = 2 at height 13%5*0.2 = 0.6 above that
                 // pile's base.
-                int y_0 = state / 5;//カードは5枚ごとに山に追加
-                float y = state % 5 * 0.2f;  //カードは0.2ごとに高さを変更していく
-                float x_0 = yama_position[y_0].x;
-                float y_01 = yama_position[y_0].y+y;
-                float z_0 = yama_position[y_0].z;
+                int yama_index = index / 5;//カードは5枚ごとに山に追加
+                float height = index % 5 * 0.2f;  //カードは0.2ごとに高さを変更していく
+                float x = yama_position[yama_index].x;
+                float y = yama_position[yama_index].y+height;
+                float z = yama_position[yama_index].z;
                 ca.status = 0;
-                ca.yama_index1 = y_0;
-                ca.yama_index2 = state%5;
-                card.transform.position= new Vector3(x_0, y_01,z_0);
+                ca.yama_index1 = yama_index;
+                ca.yama_index2 = index%5;
+                card.transform.position= new Vector3(x, y,z);
                 ca.cardPos = card.transform.position;
-                state++;
+                index++;
             }
         }
 
