@@ -111,7 +111,7 @@ public class GameMaster : MonoBehaviour
 
     private int[] open_color =
     {// 0-5
-        0, 1, 2, 3, 4, 5
+        black, red, blue, yellow, green, white
     };
     /**
      * 表の場合の画像のパス
