@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Drives the tutorial from two counters: progress picks the message page and click_count the line
@@ -459,7 +460,7 @@ public class TutorialMaster : MonoBehaviour
         round++;
         RoundInfoText.GetComponent<Text>().text = "第 "+ round + " R";
         // Range's int upper bound is exclusive, so the cost is one of 30, 40, ..., 120.
-        cost = UnityEngine.Random.Range(3, 13) * 10;
+        cost = Random.Range(3, 13) * 10;
         CostInfoText.GetComponent<Text>().text =cost + "M"; 
     }
 
@@ -586,7 +587,7 @@ public class TutorialMaster : MonoBehaviour
         //最後のメッセージをクリックしたらMypageへ
         if(progress == 4)
         {
-            UnityEngine.SceneManagement.SceneManager.LoadScene("MyPage");
+            SceneManager.LoadScene("MyPage");
             return;
         }
         
@@ -599,7 +600,7 @@ public class TutorialMaster : MonoBehaviour
         }
     }
     
-    public　void GameInit()
+    public void GameInit()
     {
         Debug.Log("INIT");
         progress = 0;

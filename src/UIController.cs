@@ -1,16 +1,17 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 public class UIController : MonoBehaviour {
 
-    public static UnityEngine.Sprite s;
-    public static  UnityEngine.GameObject msgImage;
+    public static Sprite sprite;
+    public static GameObject msgImage;
     // Use this for initialization
     void Start () {
         // Loaded here and also by TutorialMaster on its last page. The scene must contain an
         // object named "Image".
-        s = Resources.Load<Sprite>("チュートリアル");
+        sprite = Resources.Load<Sprite>("チュートリアル");
         msgImage = GameObject.Find("Image");
-        msgImage.GetComponent<UnityEngine.UI.Image>().sprite = s;
+        msgImage.GetComponent<Image>().sprite = sprite;
     }
 
     // Update is called once per frame
