@@ -793,7 +793,6 @@ public class GameMaster : MonoBehaviour
                     continue;
                 }
                 GameObject card = yama_info[i].Peek();
-                Card card_c = card.GetComponent<Card>();
                 card = yama_info[i].Pop();
                 ActionDig(card);
                 enemy_list.Add(card);
@@ -871,7 +870,6 @@ public class GameMaster : MonoBehaviour
                     }
 
                     GameObject card = yama_info[i].Peek();
-                    Card card_c = card.GetComponent<Card>();
                     card = yama_info[i].Pop();
                     ActionDig(card);
                     enemy_list.Add(card);
@@ -1114,7 +1112,6 @@ public class GameMaster : MonoBehaviour
     /// </summary>
     void ActionDig(GameObject card)
     {
-        GameObject Text = GameObject.Find("Text");
         float x = enemy_card_position[enemy_list.Count].x;
         float y = enemy_card_position[enemy_list.Count].y;
         float z = enemy_card_position[enemy_list.Count].z;

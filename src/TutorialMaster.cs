@@ -380,8 +380,6 @@ public class TutorialMaster : MonoBehaviour
     //敵の行動処理
     void ActionDig(GameObject card)
     {
-        GameObject me_tx_object = GameObject.Find("Text");
-
         // The slot is the current hand size, so the caller must add the card to enemy_list after
         // this call. A ninth card would overrun the 8 positions.
         float x = enemy_card_position[enemy_list.Count].x;
@@ -528,7 +526,7 @@ public class TutorialMaster : MonoBehaviour
             ca.status = 1;
             ca.IsTop = false;
             iTween.MoveTo(card, iTween.Hash("x", player_card_position[index].x, "y", player_card_position[index].y, "z", player_card_position[index].z, "time", 1.0f, "isLocal", true));
-            ca.cardPos = (player_card_position[index]);
+            ca.cardPos = player_card_position[index];
             index++;
         }
         index = 0;
@@ -539,7 +537,7 @@ public class TutorialMaster : MonoBehaviour
             ca.IsTop = false;
 
             iTween.MoveTo(card, iTween.Hash("x", enemy_card_position[index].x, "y", enemy_card_position[index].y, "z", enemy_card_position[index].z, "time", 1.0f, "isLocal", true));
-            ca.cardPos = (enemy_card_position[index]);
+            ca.cardPos = enemy_card_position[index];
             index++;
         }
     }
