@@ -792,8 +792,7 @@ public class GameMaster : MonoBehaviour
                 {
                     continue;
                 }
-                GameObject card = yama_info[i].Peek();
-                card = yama_info[i].Pop();
+                GameObject card = yama_info[i].Pop();
                 ActionDig(card);
                 enemy_list.Add(card);
                 yama_select[i].GetComponent<Renderer>().material.color = new Color(242.0f / 255.0f, 216.0f / 255.0f, 223.0f / 255.0f);
@@ -869,8 +868,7 @@ public class GameMaster : MonoBehaviour
                         continue;
                     }
 
-                    GameObject card = yama_info[i].Peek();
-                    card = yama_info[i].Pop();
+                    GameObject card = yama_info[i].Pop();
                     ActionDig(card);
                     enemy_list.Add(card);
                     yama_select[i].GetComponent<Renderer>().material.color = new Color(242.0f / 255.0f, 216.0f / 255.0f, 223.0f / 255.0f);
@@ -1433,8 +1431,6 @@ public class GameMaster : MonoBehaviour
                 card.yama_index2 = index % 5;
                 tama.transform.position = new Vector3(x, y, z);
                 card.cardPos = tama.transform.position;
-
-                index++;
             }
         }
 
